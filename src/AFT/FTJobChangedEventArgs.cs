@@ -1,0 +1,4 @@
+namespace com.lorvatra.aft
+{
+    public delegate void FTJobChangedEventHandler(object sender, FTJobChangedEventArgs e);
+}

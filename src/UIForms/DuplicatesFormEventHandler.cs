@@ -1,0 +1,4 @@
+namespace com.lorvatra.aft.ui
+{
+    public delegate void DuplicatesFormEventHandler(object sender);
+}
