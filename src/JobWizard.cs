@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 
 using com.lorvatra.common.forms;
-using com.lorvatra.common.exceptions;
 using com.lorvatra.common.files;
 using RentaRelLogger;
 

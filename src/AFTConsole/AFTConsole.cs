@@ -7,7 +7,6 @@ namespace com.lorvatra.aft.ui
 	using System.Windows.Forms;
 	using com.lorvatra.common.files;
 	using com.lorvatra.common.forms;
-	using com.lorvatra.common.wizards;
 
 	public class AFTConsole : System.Windows.Forms.Form
 	{
@@ -109,9 +108,9 @@ namespace com.lorvatra.aft.ui
 				return;
 
 			string dllLocation = typeof(AFTConsole).Assembly.Location;
-			installLocation = dllLocation.Substring(0, dllLocation.LastIndexOf("\\"));
-			string configFile = installLocation+"\\JobsConfig.xml";
-            string jobsConfigFileName = "\\JobsConfig.xml" ;
+			installLocation = dllLocation.Substring(0, dllLocation.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
+			string configFile = installLocation+System.IO.Path.DirectorySeparatorChar+"JobsConfig.xml";
+            string jobsConfigFileName = System.IO.Path.DirectorySeparatorChar+"JobsConfig.xml" ;
             CheckJobsConfigFile(installLocation, jobsConfigFileName);
 			Application.Run(new AFTConsole(new XMLFTJobs(configFile)));
 		}
@@ -1089,7 +1088,7 @@ namespace com.lorvatra.aft.ui
                 System.IO.FileInfo file = new System.IO.FileInfo(installationLocation + jobsConfigFileName);
                 if (!file.Exists)
                 {
-                    file = new System.IO.FileInfo(installationLocation + "\\DefaultJobsConfig.xml");
+                    file = new System.IO.FileInfo(installationLocation + System.IO.Path.DirectorySeparatorChar + "DefaultJobsConfig.xml");
                     file.CopyTo(installationLocation + jobsConfigFileName, false);
                 }
             }
@@ -1104,8 +1103,8 @@ namespace com.lorvatra.aft.ui
 			try
 			{
 				string dllLocation = this.GetType().Assembly.Location;
-				string installLocation = dllLocation.Substring(0, dllLocation.LastIndexOf("\\"));
-				string jobLockFilePath = installLocation+"\\AFTApp.start";
+				string installLocation = dllLocation.Substring(0, dllLocation.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
+				string jobLockFilePath = installLocation+System.IO.Path.DirectorySeparatorChar+"AFTApp.start";
 				if(System.IO.File.Exists(jobLockFilePath))
 				{
 					System.IO.File.Delete(jobLockFilePath);
@@ -1122,8 +1121,8 @@ namespace com.lorvatra.aft.ui
 		private void MenuItmHelp_Popup(object sender, EventArgs e)
 		{			
 			string dllLocation = this.GetType().Assembly.Location;
-			string installLocation = dllLocation.Substring(0, dllLocation.LastIndexOf("\\"));
-			string jobLockFilePath = installLocation+"\\AFTApp.start";
+			string installLocation = dllLocation.Substring(0, dllLocation.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
+			string jobLockFilePath = installLocation+System.IO.Path.DirectorySeparatorChar+"AFTApp.start";
 			if(System.IO.File.Exists(jobLockFilePath))
 			{
 				MenuItmClrAppLock.Visible = true;

@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 using System.Data.SqlClient;
 
-using com.lorvatra.aft.exceptions;
-using com.lorvatra.aft.logging;
 
 
 namespace com.lorvatra.aft.util

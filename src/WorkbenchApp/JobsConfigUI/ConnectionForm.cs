@@ -1199,10 +1199,10 @@ namespace com.lorvatra.aft.ui
                 System.Windows.Forms.LinkLabel lnkCertMsg = (System.Windows.Forms.LinkLabel)sender;
                 lnkCertMsg.LinkVisited = true;
                 string projectPath = typeof(AFTConsole).Assembly.Location;
-                string executableFilePath = projectPath.Substring(0, projectPath.LastIndexOf(@"\"));
+                string executableFilePath = projectPath.Substring(0, projectPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 
                 Process p = new Process();
-                p.StartInfo.FileName = executableFilePath + @"\CertificateManager.exe";
+                p.StartInfo.FileName = executableFilePath + System.IO.Path.DirectorySeparatorChar + "CertificateManager.exe";
                 p.Start();
                 p.StandardInput.AutoFlush = true;
                 p.StandardInput.Close();

@@ -4,13 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using RentaRelLogger;
-using CommonFormsUI;
 using com.lorvatra.aft.util;
-using com.lorvatra.aft.logging;
-using com.lorvatra.aft.security;
-using com.lorvatra.aft.search;
-using com.lorvatra.aft.exceptions;
-using com.lorvatra.aft.db;
 
 
 namespace com.lorvatra.aft.ui
