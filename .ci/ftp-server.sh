@@ -23,11 +23,12 @@ CONF="$STATE/vsftpd.conf"
 mkdir -p "$STATE" /var/run/vsftpd/empty
 
 # Stop a previous instance started by this script (only if the pid really is our vsftpd).
+ours() { [[ "$(tr '\0' ' ' 2>/dev/null <"/proc/$1/cmdline")" == "vsftpd $CONF"* ]]; }
 if [[ -f "$STATE/vsftpd.pid" ]]; then
   old="$(cat "$STATE/vsftpd.pid")"
-  if [[ "$(tr '\0' ' ' 2>/dev/null <"/proc/$old/cmdline")" == "vsftpd $CONF"* ]]; then
+  if ours "$old"; then
     kill "$old" || true
-    for _ in $(seq 50); do kill -0 "$old" 2>/dev/null || break; sleep 0.1; done
+    for _ in $(seq 50); do ours "$old" || break; sleep 0.1; done
   fi
   rm -f "$STATE/vsftpd.pid"
 fi
@@ -96,11 +97,7 @@ if [[ "$greeting" != 220* ]]; then
   echo "vsftpd did not come up on 127.0.0.1:$FTP_PORT" >&2; cat "$STATE/stdout.log" >&2; exit 1
 fi
 
-cat <<EOF
-export AFT_FTP_HOST=127.0.0.1
-export AFT_FTP_PORT=$FTP_PORT
-export AFT_FTP_USER=$FTP_USER
-export AFT_FTP_PASSWORD=$FTP_PASS
-export AFT_FTP_DIR=incoming
-export AFT_FTP_CN=localhost
-EOF
+for kv in AFT_FTP_HOST=127.0.0.1 AFT_FTP_PORT="$FTP_PORT" AFT_FTP_USER="$FTP_USER" \
+          AFT_FTP_PASSWORD="$FTP_PASS" AFT_FTP_DIR=incoming AFT_FTP_CN=localhost; do
+  printf 'export %s=%q\n' "${kv%%=*}" "${kv#*=}"
+done

@@ -32,7 +32,7 @@ namespace com.lorvatra.aft.tests
 			{
 				fill(wizard);
 				Push(wizard, "FinishBtn");
-				Assert.IsTrue(wizard.Visible, "wizard closed");
+				Assert.AreEqual(DialogResult.None, wizard.DialogResult, "wizard closed");
 				Push(wizard, "CancelBtn");
 			}, Press("OK"));
 			Assert.AreEqual(message, LastMessage());
@@ -211,7 +211,7 @@ namespace com.lorvatra.aft.tests
 			{
 				Type(dialog, textBox, "");
 				Push(dialog, button);
-				Assert.IsTrue(dialog.Visible, "dialog closed");
+				Assert.AreEqual(DialogResult.None, dialog.DialogResult, "dialog closed");
 				Push(dialog, "CancelBtn");
 			}, Press("OK"));
 			Assert.AreEqual(message, LastMessage());

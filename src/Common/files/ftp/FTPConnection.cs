@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
+using Mono.Security.Authenticode;
 using com.lorvatra.common.util;
 using RentaRelLogger;
 
@@ -48,7 +49,7 @@ namespace com.lorvatra.common.files.ftp
 		// throws when the passphrase does not open the .pvk key file
 		public void VerifyPrivateKey(string keyFile, string encryptedPassphrase)
 		{
-			Mono.Security.Authenticode.PrivateKey.CreateFromFile(keyFile, EncryptionUtil.decrypt(encryptedPassphrase));
+			PrivateKey.CreateFromFile(keyFile, EncryptionUtil.decrypt(encryptedPassphrase));
 		}
 
 		internal FtpWebRequest CreateRequest(string path, string method)
@@ -65,7 +66,12 @@ namespace com.lorvatra.common.files.ftp
 				ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(ValidateServerCertificate);
 				if(info.RequireClientCertificate)
 				{
-					request.ClientCertificates.Add(X509Certificate.CreateFromCertFile(info.ClientCertificateFile));
+					// the certificate joined to its private key, which the .pvk file holds
+					Mono.Security.X509.PKCS12 certificateWithKey = new Mono.Security.X509.PKCS12();
+					certificateWithKey.Password = info.ClientPrivateKeyPassword;
+					certificateWithKey.AddCertificate(new Mono.Security.X509.X509Certificate(File.ReadAllBytes(info.ClientCertificateFile)));
+					certificateWithKey.AddPkcs8ShroudedKeyBag(PrivateKey.CreateFromFile(info.ClientPrivateKeyFile, info.ClientPrivateKeyPassword).RSA);
+					request.ClientCertificates.Add(new X509Certificate2(certificateWithKey.GetBytes(), info.ClientPrivateKeyPassword));
 				}
 			}
 			return request;

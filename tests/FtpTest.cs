@@ -1,0 +1,186 @@
+using System;
+using System.IO;
+using System.Security.Cryptography;
+using System.Windows.Forms;
+using Mono.Security.Authenticode;
+using Mono.Security.X509;
+using NUnit.Framework;
+using com.lorvatra.common.files;
+using com.lorvatra.common.files.ftp;
+using com.lorvatra.common.util;
+
+namespace com.lorvatra.aft.tests
+{
+	/// <summary>
+	/// FTP connections and locations against the FTP server named by the AFT_FTP_* settings.
+	/// </summary>
+	[TestFixture]
+	public class FtpTest : ConsoleFixture
+	{
+		private static string Setting(string name)
+		{
+			string value = Environment.GetEnvironmentVariable(name);
+			if(value == null && Environment.GetEnvironmentVariable("CI") != null)
+			{
+				Assert.Fail(name + " is not set");
+			}
+			else if(value == null)
+			{
+				Assert.Ignore(name + " is not set: no FTP server to test with");
+			}
+			return value;
+		}
+
+		private static void FtpConnection(Form wizard, string name, string password)
+		{
+			Type(wizard, "ConnectionNameTxt", name);
+			Check(wizard, "FTPRadio", true);
+			Type(wizard, "FTPHostTxt", Setting("AFT_FTP_HOST"));
+			Type(wizard, "FTPPortTxt", Setting("AFT_FTP_PORT"));
+			Type(wizard, "UserNameTxt", Setting("AFT_FTP_USER"));
+			Type(wizard, "PasswordTxt", password);
+		}
+
+		// a secure connection with a client certificate and a .pvk key saved with the passphrase "right"
+		private void SecureFtpConnection(Form wizard, string name, string passphrase)
+		{
+			RSA rsa = RSA.Create();
+			PrivateKey key = new PrivateKey();
+			key.RSA = rsa;
+			key.Save(Path.Combine(dir, "client.pvk"), "right");
+			X509CertificateBuilder builder = new X509CertificateBuilder(3);
+			builder.SerialNumber = new byte[] {1};
+			builder.IssuerName = builder.SubjectName = "CN=aft-client";
+			builder.NotBefore = DateTime.Now.AddDays(-1);
+			builder.NotAfter = DateTime.Now.AddDays(1);
+			builder.SubjectPublicKey = rsa;
+			File.WriteAllBytes(Path.Combine(dir, "client.crt"), builder.Sign(rsa));
+
+			FtpConnection(wizard, name, Setting("AFT_FTP_PASSWORD"));
+			Check(wizard, "SecureRadio", true);
+			Type(wizard, "commonNameTxt", Setting("AFT_FTP_CN"));
+			Type(wizard, "ClientCertTxt", Path.Combine(dir, "client.crt"));
+			Type(wizard, "KeyFileTxt", Path.Combine(dir, "client.pvk"));
+			Type(wizard, "PassphraseTxt", passphrase);
+		}
+
+		// Finish tests the connection: a failure asks "Do you wish to continue?", answered No
+		private void AssertConnectionTestFails(DialogAnswer fill, string reason)
+		{
+			Click(Menu("New Connection"), delegate(Form wizard)
+			{
+				fill(wizard);
+				Push(wizard, "FinishBtn");
+				Assert.AreEqual(DialogResult.None, wizard.DialogResult, "wizard closed");
+				Push(wizard, "CancelBtn");
+			}, Press("No"));
+			StringAssert.StartsWith("Error : ", LastMessage());
+			StringAssert.Contains(reason, LastMessage());
+			StringAssert.EndsWith("\nDo you wish to continue?", LastMessage());
+			Assert.IsNull(Reload().GetConnection("ftp1"));
+		}
+
+		[Test]
+		public void StandardConnectionLogsInOnFinish()
+		{
+			Start();
+			Click(Menu("New Connection"), delegate(Form wizard)
+			{
+				FtpConnection(wizard, "ftp1", Setting("AFT_FTP_PASSWORD"));
+				Push(wizard, "FinishBtn");
+			});
+			Assert.AreEqual(ConnectionType.FTP, Reload().GetConnection("ftp1").Type);
+		}
+
+		[Test]
+		public void SecureConnectionWithClientCertificateLogsInOverTls()
+		{
+			Start();
+			Click(Menu("New Connection"), delegate(Form wizard)
+			{
+				SecureFtpConnection(wizard, "ftp1", "right");
+				Push(wizard, "FinishBtn");
+			});
+			FTPConnectionInfo info = (FTPConnectionInfo)Reload().GetConnection("ftp1").ConnectionInfo;
+			Assert.AreEqual(AuthenticationMode.SECURE, info.AuthMode);
+			Assert.AreEqual("right", info.ClientPrivateKeyPassword);
+		}
+
+		[Test]
+		public void WrongPasswordIsReported()
+		{
+			Start();
+			AssertConnectionTestFails(delegate(Form wizard)
+			{
+				FtpConnection(wizard, "ftp1", "wrong");
+			}, "530");
+		}
+
+		[Test]
+		public void WrongPassphraseIsReported()
+		{
+			Start();
+			AssertConnectionTestFails(delegate(Form wizard)
+			{
+				SecureFtpConnection(wizard, "ftp1", "wrong");
+			}, "Invalid blob.");
+		}
+
+		[TestCase("", null)]
+		[TestCase("missing", "550")]
+		public void LocationTestListsTheFtpDirectory(string subFolder, string failure)
+		{
+			Connection connection = new Connection();
+			connection.Name = "ftp1";
+			connection.Type = ConnectionType.FTP;
+			connection.ConnectionInfo = new FTPConnectionInfo(Setting("AFT_FTP_HOST"), Convert.ToInt32(Setting("AFT_FTP_PORT")),
+				Setting("AFT_FTP_USER"), EncryptionUtil.encrypt(Setting("AFT_FTP_PASSWORD")), ConnectionMode.PASSIVE,
+				AuthenticationMode.STANDARD, null, false, null, null, null, ServerCompatibility.NONE, 60000, 1024, false);
+			Reload().AddConnection(connection);
+			Start();
+			string directory = Setting("AFT_FTP_DIR") + (subFolder == "" ? "" : "/" + subFolder);
+			DialogAnswer fill = delegate(Form wizard)
+			{
+				NewLocation(wizard, "loc1", directory, "ftp1");
+				Check(wizard, "TestLocationChk", true);
+				Push(wizard, "FinishBtn");
+				if(wizard.DialogResult == DialogResult.None)
+				{
+					Push(wizard, "CancelBtn");
+				}
+			};
+			Click(Menu("New Location"), failure == null ? new DialogAnswer[] {fill} : new DialogAnswer[] {fill, Press("OK")});
+			if(failure == null)
+			{
+				Assert.AreEqual(directory, Reload().GetLocation("loc1").Directory);
+			}
+			else
+			{
+				StringAssert.StartsWith("Location test failed.", LastMessage());
+				StringAssert.Contains(failure, LastMessage());
+				Assert.IsNull(Reload().GetLocation("loc1"));
+			}
+		}
+
+		[Test]
+		public void EditedConnectionKeepsItsPassword()
+		{
+			Start();
+			Click(Menu("New Connection"), delegate(Form wizard)
+			{
+				FtpConnection(wizard, "ftp1", Setting("AFT_FTP_PASSWORD"));
+				Push(wizard, "FinishBtn");
+			});
+			console.Dispose();
+			Start();
+			Click(GridMenu("ConnectionsGrid", "ftp1", "Edit Connection"), delegate(Form wizard)
+			{
+				Type(wizard, "commandTimeOutTxt", "30000");
+				Push(wizard, "FinishBtn");
+			});
+			FTPConnectionInfo info = (FTPConnectionInfo)Reload().GetConnection("ftp1").ConnectionInfo;
+			Assert.AreEqual(30000, info.CommandTimeOut);
+			Assert.AreEqual(Setting("AFT_FTP_PASSWORD"), info.Password);
+		}
+	}
+}
