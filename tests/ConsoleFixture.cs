@@ -21,7 +21,8 @@ namespace com.lorvatra.aft.tests
 		protected AFTConsole console;
 		protected ArrayList messages;
 		private Queue answers;
-		private string unexpected;
+		private Exception failure;
+		private DateTime deadline;
 		private ArrayList seen;
 		private ArrayList timers;
 
@@ -72,7 +73,8 @@ namespace com.lorvatra.aft.tests
 		protected void Click(MenuItem item, params DialogAnswer[] dialogAnswers)
 		{
 			answers = new Queue(dialogAnswers);
-			unexpected = null;
+			failure = null;
+			deadline = DateTime.Now.AddSeconds(20);
 			seen = new ArrayList();
 			timers = new ArrayList();
 			Watch();
@@ -81,10 +83,15 @@ namespace com.lorvatra.aft.tests
 			{
 				timer.Dispose();
 			}
-			Assert.IsNull(unexpected, "unexpected dialog");
+			if(failure != null)
+			{
+				throw failure;
+			}
 			Assert.AreEqual(0, answers.Count, "dialogs not shown");
 		}
 
+		// a failed answer closes its dialog, and Click throws it once the dialogs are gone;
+		// dialogs still open after 20 seconds are closed too
 		private void Watch()
 		{
 			Timer timer = new Timer();
@@ -92,6 +99,18 @@ namespace com.lorvatra.aft.tests
 			timer.Interval = 50;
 			timer.Tick += delegate
 			{
+				if(DateTime.Now > deadline)
+				{
+					failure = failure == null ? new AssertionException("dialogs still open after 20 seconds") : failure;
+					foreach(Form open in new ArrayList(Application.OpenForms))
+					{
+						if(open != console)
+						{
+							open.Close();
+						}
+					}
+					return;
+				}
 				Form dialog = NewDialog();
 				if(dialog == null)
 				{
@@ -99,13 +118,16 @@ namespace com.lorvatra.aft.tests
 				}
 				timer.Stop();
 				Watch();
-				if(answers.Count == 0)
+				try
 				{
-					unexpected = dialog.Text + " " + MessageText(dialog);
-					dialog.Close();
-					return;
+					Assert.AreNotEqual(0, answers.Count, "unexpected dialog " + dialog.Text + " " + MessageText(dialog));
+					((DialogAnswer)answers.Dequeue())(dialog);
 				}
-				((DialogAnswer)answers.Dequeue())(dialog);
+				catch(Exception e)
+				{
+					failure = failure == null ? e : failure;
+					dialog.Close();
+				}
 			};
 			timer.Start();
 		}

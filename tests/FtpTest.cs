@@ -17,6 +17,19 @@ namespace com.lorvatra.aft.tests
 	[TestFixture]
 	public class FtpTest : ConsoleFixture
 	{
+		private string host, port, user, password, directory, commonName;
+
+		[SetUp]
+		public void ReadSettings()
+		{
+			host = Setting("AFT_FTP_HOST");
+			port = Setting("AFT_FTP_PORT");
+			user = Setting("AFT_FTP_USER");
+			password = Setting("AFT_FTP_PASSWORD");
+			directory = Setting("AFT_FTP_DIR");
+			commonName = Setting("AFT_FTP_CN");
+		}
+
 		private static string Setting(string name)
 		{
 			string value = Environment.GetEnvironmentVariable(name);
@@ -31,14 +44,14 @@ namespace com.lorvatra.aft.tests
 			return value;
 		}
 
-		private static void FtpConnection(Form wizard, string name, string password)
+		private void FtpConnection(Form wizard, string name, string thePassword)
 		{
 			Type(wizard, "ConnectionNameTxt", name);
 			Check(wizard, "FTPRadio", true);
-			Type(wizard, "FTPHostTxt", Setting("AFT_FTP_HOST"));
-			Type(wizard, "FTPPortTxt", Setting("AFT_FTP_PORT"));
-			Type(wizard, "UserNameTxt", Setting("AFT_FTP_USER"));
-			Type(wizard, "PasswordTxt", password);
+			Type(wizard, "FTPHostTxt", host);
+			Type(wizard, "FTPPortTxt", port);
+			Type(wizard, "UserNameTxt", user);
+			Type(wizard, "PasswordTxt", thePassword);
 		}
 
 		// a secure connection with a client certificate and a .pvk key saved with the passphrase "right"
@@ -56,9 +69,9 @@ namespace com.lorvatra.aft.tests
 			builder.SubjectPublicKey = rsa;
 			File.WriteAllBytes(Path.Combine(dir, "client.crt"), builder.Sign(rsa));
 
-			FtpConnection(wizard, name, Setting("AFT_FTP_PASSWORD"));
+			FtpConnection(wizard, name, password);
 			Check(wizard, "SecureRadio", true);
-			Type(wizard, "commonNameTxt", Setting("AFT_FTP_CN"));
+			Type(wizard, "commonNameTxt", commonName);
 			Type(wizard, "ClientCertTxt", Path.Combine(dir, "client.crt"));
 			Type(wizard, "KeyFileTxt", Path.Combine(dir, "client.pvk"));
 			Type(wizard, "PassphraseTxt", passphrase);
@@ -86,7 +99,7 @@ namespace com.lorvatra.aft.tests
 			Start();
 			Click(Menu("New Connection"), delegate(Form wizard)
 			{
-				FtpConnection(wizard, "ftp1", Setting("AFT_FTP_PASSWORD"));
+				FtpConnection(wizard, "ftp1", password);
 				Push(wizard, "FinishBtn");
 			});
 			Assert.AreEqual(ConnectionType.FTP, Reload().GetConnection("ftp1").Type);
@@ -133,15 +146,15 @@ namespace com.lorvatra.aft.tests
 			Connection connection = new Connection();
 			connection.Name = "ftp1";
 			connection.Type = ConnectionType.FTP;
-			connection.ConnectionInfo = new FTPConnectionInfo(Setting("AFT_FTP_HOST"), Convert.ToInt32(Setting("AFT_FTP_PORT")),
-				Setting("AFT_FTP_USER"), EncryptionUtil.encrypt(Setting("AFT_FTP_PASSWORD")), ConnectionMode.PASSIVE,
+			connection.ConnectionInfo = new FTPConnectionInfo(host, Convert.ToInt32(port),
+				user, EncryptionUtil.encrypt(password), ConnectionMode.PASSIVE,
 				AuthenticationMode.STANDARD, null, false, null, null, null, ServerCompatibility.NONE, 60000, 1024, false);
 			Reload().AddConnection(connection);
 			Start();
-			string directory = Setting("AFT_FTP_DIR") + (subFolder == "" ? "" : "/" + subFolder);
+			string folder = directory + (subFolder == "" ? "" : "/" + subFolder);
 			DialogAnswer fill = delegate(Form wizard)
 			{
-				NewLocation(wizard, "loc1", directory, "ftp1");
+				NewLocation(wizard, "loc1", folder, "ftp1");
 				Check(wizard, "TestLocationChk", true);
 				Push(wizard, "FinishBtn");
 				if(wizard.DialogResult == DialogResult.None)
@@ -152,7 +165,7 @@ namespace com.lorvatra.aft.tests
 			Click(Menu("New Location"), failure == null ? new DialogAnswer[] {fill} : new DialogAnswer[] {fill, Press("OK")});
 			if(failure == null)
 			{
-				Assert.AreEqual(directory, Reload().GetLocation("loc1").Directory);
+				Assert.AreEqual(folder, Reload().GetLocation("loc1").Directory);
 			}
 			else
 			{
@@ -168,7 +181,7 @@ namespace com.lorvatra.aft.tests
 			Start();
 			Click(Menu("New Connection"), delegate(Form wizard)
 			{
-				FtpConnection(wizard, "ftp1", Setting("AFT_FTP_PASSWORD"));
+				FtpConnection(wizard, "ftp1", password);
 				Push(wizard, "FinishBtn");
 			});
 			console.Dispose();
@@ -180,7 +193,7 @@ namespace com.lorvatra.aft.tests
 			});
 			FTPConnectionInfo info = (FTPConnectionInfo)Reload().GetConnection("ftp1").ConnectionInfo;
 			Assert.AreEqual(30000, info.CommandTimeOut);
-			Assert.AreEqual(Setting("AFT_FTP_PASSWORD"), info.Password);
+			Assert.AreEqual(password, info.Password);
 		}
 	}
 }
