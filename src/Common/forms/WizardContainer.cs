@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Windows.Forms;
 
 namespace com.lorvatra.common.forms
@@ -19,6 +20,7 @@ namespace com.lorvatra.common.forms
 		private System.ComponentModel.Container components = null;
 		private Wizard CurrentWizard;
 		private WizardForm CurrentForm;
+		private ArrayList ScaledForms = new ArrayList();
 
 		public WizardContainer(Wizard theWizard)
 		{
@@ -129,6 +131,15 @@ namespace com.lorvatra.common.forms
 		{
 			FormPanel.Controls.Clear();
 			CurrentForm = wizardForm;
+			if(!ScaledForms.Contains(wizardForm))
+			{
+				ScaledForms.Add(wizardForm);
+				// the dialog scaled itself and its first page to its font when it loaded: a later page gets the same scale
+				if(Created)
+				{
+					((Control)wizardForm).Scale(new System.Drawing.SizeF(FormPanel.Width / 584f, FormPanel.Height / 456f));
+				}
+			}
 			FormPanel.Controls.Add((Control)CurrentForm);
 			RedrawForm();
 		}
