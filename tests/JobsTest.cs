@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using NUnit.Framework;
 using com.lorvatra.aft.ui;
 using com.lorvatra.common.files;
-using com.lorvatra.common.files.local;
 using com.lorvatra.common.files.network;
 
 namespace com.lorvatra.aft.tests
