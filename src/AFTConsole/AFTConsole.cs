@@ -924,6 +924,7 @@ namespace com.lorvatra.aft.ui
 				"AFT Console", MessageBoxButtons.YesNo,MessageBoxIcon.Question);
 			if(result == DialogResult.Yes)
 			{
+				JobsGrid.UnSelect(JobsGrid.CurrentRowIndex);
 				jobs.DeleteJob(job);
 				ConfigurationMain_Load(this, null);
 			}
@@ -957,6 +958,7 @@ namespace com.lorvatra.aft.ui
 				"AFT Console", MessageBoxButtons.YesNo,MessageBoxIcon.Question);
 			if(result == DialogResult.Yes)
 			{
+				LocationsGrid.UnSelect(LocationsGrid.CurrentRowIndex);
 				jobs.DeleteLocation(location);
 				ConfigurationMain_Load(this, null);
 			}
@@ -983,6 +985,7 @@ namespace com.lorvatra.aft.ui
 				"AFT Console", MessageBoxButtons.YesNo,MessageBoxIcon.Question);
 			if(result == DialogResult.Yes)
 			{
+				ConnectionsGrid.UnSelect(ConnectionsGrid.CurrentRowIndex);
 				jobs.DeleteConnection(connection);
 				ConfigurationMain_Load(this, null);
 			}
