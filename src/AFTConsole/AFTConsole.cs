@@ -706,6 +706,10 @@ namespace com.lorvatra.aft.ui
 			registerJobChangedListener(jobsList);
 
 			JobsGrid.DataSource = jobsList;
+			if(jobsList.Count > 0)
+			{
+				JobsGrid.EndEdit(ActiveJobColumn, 0, true);
+			}
 
 			LocationsGrid.DataSource = locationsList;
 			ConnectionsGrid.DataSource = connectionList;
