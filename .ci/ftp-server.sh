@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
-# Start a throw-away vsftpd on 127.0.0.1 for tests (plain FTP + explicit FTPS, same account).
+# Start a throw-away vsftpd on 127.0.0.1 for tests (plain FTP + explicit FTPS, same account; its
+# self-signed certificate is trusted for this user).
 # Needs root and the Debian packages vsftpd + openssl (installed by the caller).
 #   bash .ci/ftp-server.sh      -> prints "export AFT_FTP_...=..." lines on stdout
 #   source .ci/ftp-server.sh    -> same, but exports them into the calling shell
@@ -46,6 +47,8 @@ if [[ ! -s "$STATE/cert.pem" ]]; then
     -keyout "$STATE/key.pem" -out "$STATE/cert.pem" 2>/dev/null
   chmod 600 "$STATE/key.pem"
 fi
+# Trust it for this user, as an install trusts its FTP server's certificate (Mono's own store).
+cert-sync --quiet --user "$STATE/cert.pem" >/dev/null
 
 cat > "$CONF" <<EOF
 listen=YES

@@ -159,7 +159,7 @@ namespace com.lorvatra.aft.ui
 			}
 			else if (wizardForm == this.DestLocationForm)
 			{
-				if (this.CurrentWizardState.TestSourceConnection && (!this.CurrentWizardState.CreateDestinationConnection))
+				if (this.CurrentWizardState.TestDestConnection && (!this.CurrentWizardState.CreateDestinationConnection))
 				{
                     try
                     {

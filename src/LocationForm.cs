@@ -91,7 +91,7 @@ namespace com.lorvatra.aft.ui
 			}
 			finally
 			{
-				conn.Close();
+				if(conn != null) conn.Close();
 			}
 		}
 		
@@ -287,7 +287,7 @@ namespace com.lorvatra.aft.ui
 				this.LocationNameTxt.Text = this.location.Name;
 				this.LocationNameTxt.Enabled = false;
 				this.DirectoryTxt.Text = this.location.Directory;
-				this.LocConnectionDrp.SelectedIndex = this.LocConnectionDrp.FindString(this.location.Connection.Name);
+				this.LocConnectionDrp.SelectedIndex = this.LocConnectionDrp.FindStringExact(this.location.Connection.Name);
 			}
 			else
 			{

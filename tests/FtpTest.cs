@@ -1,6 +1,10 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Security;
+using System.Net.Sockets;
 using System.Security.Cryptography;
+using System.Threading;
 using System.Windows.Forms;
 using Mono.Security.Authenticode;
 using Mono.Security.X509;
@@ -54,6 +58,17 @@ namespace com.lorvatra.aft.tests
 			Type(wizard, "PasswordTxt", thePassword);
 		}
 
+		private static byte[] SelfSignedCertificate(RSA rsa, string subject)
+		{
+			X509CertificateBuilder builder = new X509CertificateBuilder(3);
+			builder.SerialNumber = new byte[] {1};
+			builder.IssuerName = builder.SubjectName = subject;
+			builder.NotBefore = DateTime.Now.AddDays(-1);
+			builder.NotAfter = DateTime.Now.AddDays(1);
+			builder.SubjectPublicKey = rsa;
+			return builder.Sign(rsa);
+		}
+
 		// a secure connection with a client certificate and a .pvk key saved with the passphrase "right"
 		private void SecureFtpConnection(Form wizard, string name, string passphrase)
 		{
@@ -61,13 +76,7 @@ namespace com.lorvatra.aft.tests
 			PrivateKey key = new PrivateKey();
 			key.RSA = rsa;
 			key.Save(Path.Combine(dir, "client.pvk"), "right");
-			X509CertificateBuilder builder = new X509CertificateBuilder(3);
-			builder.SerialNumber = new byte[] {1};
-			builder.IssuerName = builder.SubjectName = "CN=aft-client";
-			builder.NotBefore = DateTime.Now.AddDays(-1);
-			builder.NotAfter = DateTime.Now.AddDays(1);
-			builder.SubjectPublicKey = rsa;
-			File.WriteAllBytes(Path.Combine(dir, "client.crt"), builder.Sign(rsa));
+			File.WriteAllBytes(Path.Combine(dir, "client.crt"), SelfSignedCertificate(rsa, "CN=aft-client"));
 
 			FtpConnection(wizard, name, password);
 			Check(wizard, "SecureRadio", true);
@@ -137,6 +146,59 @@ namespace com.lorvatra.aft.tests
 			{
 				SecureFtpConnection(wizard, "ftp1", "wrong");
 			}, "Invalid blob.");
+		}
+
+		// an FTP server on the FTP host that answers AUTH TLS with a new self-signed certificate of the
+		// configured name, which this machine does not trust; returns its port
+		private int UntrustedServer()
+		{
+			RSA rsa = RSA.Create();
+			PKCS12 certificateWithKey = new PKCS12();
+			certificateWithKey.Password = "key";
+			certificateWithKey.AddCertificate(new X509Certificate(SelfSignedCertificate(rsa, "CN=" + commonName)));
+			certificateWithKey.AddPkcs8ShroudedKeyBag(rsa);
+			System.Security.Cryptography.X509Certificates.X509Certificate2 certificate =
+				new System.Security.Cryptography.X509Certificates.X509Certificate2(certificateWithKey.GetBytes(), "key");
+			TcpListener listener = new TcpListener(IPAddress.Parse(host), 0);
+			listener.Start();
+			Thread server = new Thread(delegate()
+			{
+				using(TcpClient client = listener.AcceptTcpClient())
+				{
+					StreamReader reader = new StreamReader(client.GetStream());
+					StreamWriter writer = new StreamWriter(client.GetStream());
+					writer.Write("220 ready\r\n");
+					writer.Flush();
+					reader.ReadLine();
+					writer.Write("234 AUTH TLS OK\r\n");
+					writer.Flush();
+					try
+					{
+						new SslStream(client.GetStream()).AuthenticateAsServer(certificate);
+					}
+					catch(Exception)
+					{
+					}
+				}
+				listener.Stop();
+			});
+			server.IsBackground = true;
+			server.Start();
+			return ((IPEndPoint)listener.LocalEndpoint).Port;
+		}
+
+		[Test]
+		public void SecureConnectionToAnUntrustedServerIsRefused()
+		{
+			port = UntrustedServer().ToString();
+			Start();
+			AssertConnectionTestFails(delegate(Form wizard)
+			{
+				FtpConnection(wizard, "ftp1", password);
+				Check(wizard, "SecureRadio", true);
+				Type(wizard, "commonNameTxt", commonName);
+				Check(wizard, "chkRequireClientCertificate", false);
+			}, "Authentication failed");
 		}
 
 		[TestCase("", null)]

@@ -123,10 +123,12 @@ namespace com.lorvatra.aft.tests
 		[Test]
 		public void EditJob()
 		{
+			AddLocation(Reload(), "inbox", "LocalConnection");
 			AddJob("job1");
 			Start();
 			Click(GridMenu("JobsGrid", "job1", "Edit Job"), delegate(Form wizard)
 			{
+				Assert.AreEqual("in", Get(wizard, "SrcLocationDrp").Text);
 				Type(wizard, "MainFileExtTxt", "txt,csv");
 				Check(wizard, "EnableArchiveChk", true);
 				Push(wizard, "FinishBtn");
@@ -152,11 +154,14 @@ namespace com.lorvatra.aft.tests
 		{
 			XMLFTJobs jobs = Reload();
 			AddLocation(jobs, "loc1", "LocalConnection");
-			Connection network = new Connection();
-			network.Name = "net1";
-			network.Type = ConnectionType.NETWORK;
-			network.ConnectionInfo = new NetworkConnectionInfo("host1", false);
-			jobs.AddConnection(network);
+			foreach(string name in new string[] {"net10", "net1"})
+			{
+				Connection network = new Connection();
+				network.Name = name;
+				network.Type = ConnectionType.NETWORK;
+				network.ConnectionInfo = new NetworkConnectionInfo("host1", false);
+				jobs.AddConnection(network);
+			}
 			Start();
 			Click(GridMenu("LocationsGrid", "loc1", "Edit Location"), delegate(Form wizard)
 			{
@@ -167,6 +172,12 @@ namespace com.lorvatra.aft.tests
 			Location location = Reload().GetLocation("loc1");
 			Assert.AreEqual("share/dir", location.Directory);
 			Assert.AreEqual("net1", location.Connection.Name);
+			// opened again, the page shows the saved connection
+			Click(GridMenu("LocationsGrid", "loc1", "Edit Location"), delegate(Form wizard)
+			{
+				Assert.AreEqual("net1", Get(wizard, "LocConnectionDrp").Text);
+				Push(wizard, "CancelBtn");
+			});
 		}
 
 		[Test]
@@ -214,6 +225,7 @@ namespace com.lorvatra.aft.tests
 		[Test]
 		public void EditArchiveLocationToANewLocation()
 		{
+			AddLocation(Reload(), "archive20", "LocalConnection");
 			Start();
 			string folder = Folder("archive2");
 			Click(Menu("Edit Archive Location"), delegate(Form wizard)
@@ -226,11 +238,18 @@ namespace com.lorvatra.aft.tests
 			Location archive = Reload().GetArchive().ArchiveLocation;
 			Assert.AreEqual("archive2", archive.Name);
 			Assert.AreEqual(folder, Reload().GetLocation("archive2").Directory);
+			// opened again, the page shows the saved location
+			Click(Menu("Edit Archive Location"), delegate(Form wizard)
+			{
+				Assert.AreEqual("archive2", Get(wizard, "ArchiveLocationDrp").Text);
+				Push(wizard, "CancelBtn");
+			});
 		}
 
 		[Test]
 		public void EditDuplicatesLocation()
 		{
+			AddLocation(Reload(), "loc10", "LocalConnection");
 			AddLocation(Reload(), "loc1", "LocalConnection");
 			Start();
 			Click(Menu("Edit Duplicates Location"), delegate(Form wizard)
@@ -239,6 +258,12 @@ namespace com.lorvatra.aft.tests
 				Push(wizard, "FinishBtn");
 			});
 			Assert.AreEqual("loc1", Reload().GetDuplicates().DuplicatesLocation.Name);
+			// opened again, the page shows the saved location
+			Click(Menu("Edit Duplicates Location"), delegate(Form wizard)
+			{
+				Assert.AreEqual("loc1", Get(wizard, "DuplicatesLocationDrp").Text);
+				Push(wizard, "CancelBtn");
+			});
 		}
 
 		[Test]
@@ -308,35 +333,44 @@ namespace com.lorvatra.aft.tests
 		public void CertificateManagerLinkStartsTheCertificateManager()
 		{
 			Start();
+			// the link waits for the Certificate Manager to end; it is ended once found
+			Process manager = null;
+			System.Threading.Thread closer = new System.Threading.Thread(delegate()
+			{
+				for(int i = 0; i < 50 && manager == null; i++)
+				{
+					System.Threading.Thread.Sleep(100);
+					foreach(Process process in Process.GetProcesses())
+					{
+						try
+						{
+							if(File.ReadAllText("/proc/" + process.Id + "/cmdline").Contains("CertificateManager.exe"))
+							{
+								manager = process;
+							}
+						}
+						catch(IOException)
+						{
+						}
+					}
+				}
+				if(manager != null)
+				{
+					manager.Kill();
+				}
+			});
 			Click(Menu("New Connection"), delegate(Form wizard)
 			{
 				Check(wizard, "FTPRadio", true);
 				Check(wizard, "SecureRadio", true);
 				LinkLabel link = (LinkLabel)Get(wizard, "lnkLblCertMgr");
+				closer.Start();
 				typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
 					.Invoke(link, new object[] {new LinkLabelLinkClickedEventArgs(link.Links[0])});
+				Assert.IsNotNull(manager, "the link returned before the Certificate Manager ended");
 				Push(wizard, "CancelBtn");
 			});
-			Process manager = null;
-			for(int i = 0; i < 50 && manager == null; i++)
-			{
-				System.Threading.Thread.Sleep(100);
-				foreach(Process process in Process.GetProcesses())
-				{
-					try
-					{
-						if(File.ReadAllText("/proc/" + process.Id + "/cmdline").Contains("CertificateManager.exe"))
-						{
-							manager = process;
-						}
-					}
-					catch(IOException)
-					{
-					}
-				}
-			}
-			Assert.IsNotNull(manager, "CertificateManager.exe not started");
-			manager.Kill();
+			closer.Join();
 		}
 
 		[Test]

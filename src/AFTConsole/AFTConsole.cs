@@ -1099,7 +1099,7 @@ namespace com.lorvatra.aft.ui
                     file.CopyTo(installationLocation + jobsConfigFileName, false);
                 }
             }
-            catch (System.Configuration.Install.InstallException e)
+            catch (Exception e)
             {
                 MessageBox.Show("Exception:" + e);
             }

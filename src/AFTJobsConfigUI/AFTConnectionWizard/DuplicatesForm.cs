@@ -144,7 +144,7 @@ namespace com.lorvatra.aft.ui
 			DuplicatesLocationDrp.DataSource = Locations;
 
 			//Select appropriate values
-			DuplicatesLocationDrp.SelectedIndex = DuplicatesLocationDrp.FindString(RootDuplicatesLocation.DuplicatesLocation.Name);
+			DuplicatesLocationDrp.SelectedIndex = DuplicatesLocationDrp.FindStringExact(RootDuplicatesLocation.DuplicatesLocation.Name);
 		}
 
 		private void DuplicatesForm_Load(object sender, System.EventArgs e)

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -9,7 +10,8 @@ namespace com.lorvatra.common.util
 	/// </summary>
 	public class EncryptionUtil
 	{
-		private static readonly byte[] Key = Encoding.ASCII.GetBytes("com.lorvatra.common.util.Encrypt");
+		// an install sets its own 32-character key as the EncryptionKey setting of the program's .config file
+		private static readonly byte[] Key = Encoding.ASCII.GetBytes(ConfigurationManager.AppSettings["EncryptionKey"] ?? "com.lorvatra.common.util.Encrypt");
 		private static readonly byte[] IV = Encoding.ASCII.GetBytes("AFT.Console.IV.6");
 
 		private EncryptionUtil()

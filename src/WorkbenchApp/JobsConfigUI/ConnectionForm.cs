@@ -132,6 +132,7 @@ namespace com.lorvatra.aft.ui
                     }
 
                     aFTPConn.Open();
+                    return true;
                 }
                 finally
                 {
@@ -1203,14 +1204,18 @@ namespace com.lorvatra.aft.ui
 
                 Process p = new Process();
                 p.StartInfo.FileName = executableFilePath + System.IO.Path.DirectorySeparatorChar + "CertificateManager.exe";
+                p.StartInfo.UseShellExecute = false;
+                p.StartInfo.RedirectStandardInput = true;
                 p.Start();
                 p.StandardInput.AutoFlush = true;
                 p.StandardInput.Close();
                 p.WaitForExit();
                 p.Dispose();
             }
-            catch
+            catch (Exception ex)
             {
+                System.Windows.Forms.MessageBox.Show("Could not start the Certificate Manager: " + ex.Message, "Error",
+                    System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
         }
 

@@ -79,7 +79,13 @@ namespace com.lorvatra.common.files.ftp
 
 		private bool ValidateServerCertificate(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors errors)
 		{
+			// the configured common name stands for the host name; a certificate that this machine does not trust is refused
 			string commonName = new X509Certificate2(certificate).GetNameInfo(X509NameType.SimpleName, false);
+			if((errors & ~SslPolicyErrors.RemoteCertificateNameMismatch) != SslPolicyErrors.None)
+			{
+				logger.Error("Server certificate " + commonName + " refused: " + errors);
+				return false;
+			}
 			if(commonName != info.ServerCommonName)
 			{
 				logger.Error("Server certificate " + commonName + " refused, expected " + info.ServerCommonName);

@@ -125,7 +125,7 @@ namespace com.lorvatra.aft.ui
   {
    BindingContext cxt = new BindingContext();
    ArchiveLocationDrp.DataSource = Locations;
-   ArchiveLocationDrp.SelectedIndex = ArchiveLocationDrp.FindString(RootArchiveLocation.ArchiveLocation.Name);
+   ArchiveLocationDrp.SelectedIndex = ArchiveLocationDrp.FindStringExact(RootArchiveLocation.ArchiveLocation.Name);
   }
   private void ArchiveForm_Load(object sender, System.EventArgs e)
   {

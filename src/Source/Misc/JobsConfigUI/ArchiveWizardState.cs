@@ -18,7 +18,7 @@ public class ArchiveWizardState : WizardState
  public override bool Equals(object obj)
  {
   // If parameter is null return false.
-  if (obj == null || !typeof(ArchiveWizardState).Equals(GetType()))
+  if (obj == null || !typeof(ArchiveWizardState).Equals(obj.GetType()))
   {
    return false;
   }
@@ -29,7 +29,7 @@ public class ArchiveWizardState : WizardState
 
  public override int GetHashCode()
  {
-  return base.GetHashCode ();
+  return CreateLocation.GetHashCode() ^ (CreateConnection.GetHashCode() << 1) ^ (TestArchiveConnection.GetHashCode() << 2);
  }
 }
 }

@@ -14,17 +14,18 @@ public class ConnectionWizardState : WizardState
  public override bool Equals(object obj)
  {
   // If parameter is null return false.
-  if (obj == null || !typeof(ConnectionWizardState).Equals(GetType()))
+  if (obj == null || !typeof(ConnectionWizardState).Equals(obj.GetType()))
   {
    return false;
   }
 
-  return true;
+  ConnectionWizardState p = (ConnectionWizardState)obj;
+  return TestConnection == p.TestConnection;
  }
 
  public override int GetHashCode()
  {
-  return base.GetHashCode ();
+  return TestConnection.GetHashCode();
  }
 }
 }

@@ -17,7 +17,7 @@ namespace com.lorvatra.aft.ui
   public override bool Equals(object obj)
   {
    // If parameter is null return false.
-   if (obj == null || !typeof(DuplicatesWizardState).Equals(GetType()))
+   if (obj == null || !typeof(DuplicatesWizardState).Equals(obj.GetType()))
    {
     return false;
    }
@@ -28,7 +28,7 @@ namespace com.lorvatra.aft.ui
 
   public override int GetHashCode()
   {
-   return base.GetHashCode ();
+   return CreateLocation.GetHashCode() ^ (CreateConnection.GetHashCode() << 1) ^ (TestDuplicatesConnection.GetHashCode() << 2);
   }
  }
 }

@@ -25,7 +25,7 @@ public class JobWizardState : WizardState
  public override bool Equals(object obj)
  {
   // If parameter is null return false.
-  if (obj == null || !typeof(JobWizardState).Equals(GetType()))
+  if (obj == null || !typeof(JobWizardState).Equals(obj.GetType()))
   {
    return false;
   }
@@ -38,7 +38,8 @@ public class JobWizardState : WizardState
 
  public override int GetHashCode()
  {
-  return base.GetHashCode ();
+  return CreateSourceLocation.GetHashCode() ^ (CreateSourceConnection.GetHashCode() << 1) ^ (CreateDestinationLocation.GetHashCode() << 2)
+   ^ (CreateDestinationConnection.GetHashCode() << 3) ^ (TestSourceConnection.GetHashCode() << 4) ^ (TestDestConnection.GetHashCode() << 5);
  }
 }
 }

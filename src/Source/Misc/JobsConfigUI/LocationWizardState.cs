@@ -16,7 +16,7 @@ public class LocationWizardState : WizardState
  public override bool Equals(object obj)
  {
   // If parameter is null return false.
-  if (obj == null || !typeof(LocationWizardState).Equals(GetType()))
+  if (obj == null || !typeof(LocationWizardState).Equals(obj.GetType()))
   {
    return false;
   }
@@ -27,7 +27,7 @@ public class LocationWizardState : WizardState
 
  public override int GetHashCode()
  {
-  return base.GetHashCode ();
+  return CreateConnection.GetHashCode() ^ (TestConnection.GetHashCode() << 1);
  }
 }
 }

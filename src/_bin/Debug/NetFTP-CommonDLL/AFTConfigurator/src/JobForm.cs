@@ -761,8 +761,8 @@ namespace com.lorvatra.aft.ui
 				MainFileExtTxt.Text = FtJob.MainFileExtension;
 			    ReadyFileExtTxt.Text = FtJob.RdyFileExtension;
 				NoOfThreadsTxt.Text = FtJob.NoOfThreads.ToString();
-				SrcLocationDrp.SelectedIndex = SrcLocationDrp.FindString(FtJob.SrcLocation.Name);
-				DestLocationDrp.SelectedIndex = DestLocationDrp.FindString(FtJob.DestLocation.Name);
+				SrcLocationDrp.SelectedIndex = SrcLocationDrp.FindStringExact(FtJob.SrcLocation.Name);
+				DestLocationDrp.SelectedIndex = DestLocationDrp.FindStringExact(FtJob.DestLocation.Name);
 				
 				if(FtJob.Archived)
 				{
@@ -1000,11 +1000,11 @@ namespace com.lorvatra.aft.ui
 			StringCollection tempColl = new StringCollection();
 			foreach(String xstr in rdyFileExts)
 			{
-				tempColl.Add(xstr);
+				tempColl.Add(xstr.ToLower());
 			}
 			foreach(String xstr1 in mainFileExts)
 			{
-				if(tempColl.Contains(xstr1))
+				if(tempColl.Contains(xstr1.ToLower()))
 				{
 					tempColl.Clear();
 					tempColl = null;
