@@ -27,28 +27,12 @@ namespace com.lorvatra.aft
 		{
 			add
 			{
-				FTJobChangedEventHandler handler = eventHandler;
-				FTJobChangedEventHandler newHandler;
-				do
-				{
-					newHandler = handler;
-					FTJobChangedEventHandler combinedHandler = (FTJobChangedEventHandler)Delegate.Combine(newHandler, value);
-					handler = System.Threading.Interlocked.CompareExchange(ref eventHandler, combinedHandler, newHandler);
-				}
-				while (handler != newHandler);
+				eventHandler += value;
 			}
 
 			remove
 			{
-				FTJobChangedEventHandler handler = eventHandler;
-				FTJobChangedEventHandler newHandler;
-				do
-				{
-					newHandler = handler;
-					FTJobChangedEventHandler combinedHandler = (FTJobChangedEventHandler)Delegate.Remove(newHandler, value);
-					handler = System.Threading.Interlocked.CompareExchange(ref eventHandler, combinedHandler, newHandler);
-				}
-				while (handler != newHandler);
+				eventHandler -= value;
 			}
 		}
 

@@ -64,48 +64,48 @@ namespace com.lorvatra.aft.ui
 		{
 			add
 			{
-				createSrcLocationCheckChangedEventHandler = (CreateNewEventHandler)System.Delegate.Combine(createSrcLocationCheckChangedEventHandler, value);
+				createSrcLocationCheckChangedEventHandler += value;
 			}
 			remove
 			{
-				createSrcLocationCheckChangedEventHandler = (CreateNewEventHandler)System.Delegate.Remove(createSrcLocationCheckChangedEventHandler, value);
+				createSrcLocationCheckChangedEventHandler -= value;
 			}
 		}
 		public event CreateNewEventHandler CreateDestLocationCheckChanged
 		{
 			add
 			{
-				createDestLocationCheckChangedEventHandler = (CreateNewEventHandler)System.Delegate.Combine(createDestLocationCheckChangedEventHandler, value);
+				createDestLocationCheckChangedEventHandler += value;
 			}
 			remove
 			{
-				createDestLocationCheckChangedEventHandler = (CreateNewEventHandler)System.Delegate.Remove(createDestLocationCheckChangedEventHandler, value);
+				createDestLocationCheckChangedEventHandler -= value;
 			}
 		}
 		public event JobFormEventHandler SrcLocationChanged
 		{
 			add
 			{
-				srcLocationChangedEventHandler = (JobFormEventHandler)System.Delegate.Combine(srcLocationChangedEventHandler, value);
+				srcLocationChangedEventHandler += value;
 			}
 			remove
 			{
-				srcLocationChangedEventHandler = (JobFormEventHandler)System.Delegate.Remove(srcLocationChangedEventHandler, value);
+				srcLocationChangedEventHandler -= value;
 			}
 		}
 		public event JobFormEventHandler DestLocationChanged
 		{
 			add
 			{
-				destLocationChangedEventHandler = (JobFormEventHandler)System.Delegate.Combine(destLocationChangedEventHandler, value);
+				destLocationChangedEventHandler += value;
 			}
 			remove
 			{
-				destLocationChangedEventHandler = (JobFormEventHandler)System.Delegate.Remove(destLocationChangedEventHandler, value);
+				destLocationChangedEventHandler -= value;
 			}
 		}
-        private System.String deleteFolderStr = "no";
-		private System.Boolean jobStatus = true;
+        private string deleteFolderStr = "no";
+		private bool jobStatus = true;
 
 
 		public JobForm(FTJob theFtJob,ArrayList theLocations, IList theJobs)
