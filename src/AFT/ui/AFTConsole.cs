@@ -101,10 +101,9 @@ namespace com.lorvatra.aft.ui
 		static void Main() 
 		{
 			Application.EnableVisualStyles();
-			bool createdNew = true;
 			bool firstInstance=false;
 			mutex =new System.Threading.Mutex(true, "AFTConsoleMutex", out firstInstance);
-			if(!createdNew || !firstInstance)
+			if(!firstInstance)
 				return;
 
 			string dllLocation = typeof(AFTConsole).Assembly.Location;

@@ -123,7 +123,6 @@ namespace com.lorvatra.aft.ui
 
   private void InitializeArchiveForm()
   {
-   BindingContext cxt = new BindingContext();
    ArchiveLocationDrp.DataSource = Locations;
    ArchiveLocationDrp.SelectedIndex = ArchiveLocationDrp.FindStringExact(RootArchiveLocation.ArchiveLocation.Name);
   }

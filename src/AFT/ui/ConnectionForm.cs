@@ -286,8 +286,8 @@ namespace com.lorvatra.aft.ui
             // 
             // NetworkConnGrp
             // 
-            NetworkConnGrp.Controls.Add((System.Windows.Forms.Control)NetworkHostTxt);
-            NetworkConnGrp.Controls.Add((System.Windows.Forms.Control)NetworkHostLbl);
+            NetworkConnGrp.Controls.Add(NetworkHostTxt);
+            NetworkConnGrp.Controls.Add(NetworkHostLbl);
             NetworkConnGrp.Location = new System.Drawing.Point(16, 85);
             NetworkConnGrp.Name = "NetworkConnGrp";
             NetworkConnGrp.Size = new System.Drawing.Size(304, 48);
@@ -314,37 +314,37 @@ namespace com.lorvatra.aft.ui
             // 
             // FTPGrp
             // 
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)this.chkRequireClientCertificate);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)label2);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)this.MaxTransferRatetxt);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)this.labMaxTransferRate);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)this.lnkLblCertMgr);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)AuthLbl);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)AuthModeGrp);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)commandTimeOutTxt);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)label1);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)CompatibilityFlagDrp);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)PassphraseLbl);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)PassphraseTxt);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)CompatibilityFlagLbl);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)KeyFileBrowseBtn);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)KeyFileTxt);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)KeyFileLbl);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)ClientCertBrowseBtn);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)ClientCertTxt);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)ClientCertLbl);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)PasswordTxt);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)PasswordLbl);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)UserNameTxt);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)UserLbl);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)ConnectionModeDrp);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)ConnectionModeLbl);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)FTPPortTxt);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)FTPPortLbl);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)FTPHostTxt);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)FTPHostLbl);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)CommonNameLbl);
-            FTPGrp.Controls.Add((System.Windows.Forms.Control)commonNameTxt);
+            FTPGrp.Controls.Add(this.chkRequireClientCertificate);
+            FTPGrp.Controls.Add(label2);
+            FTPGrp.Controls.Add(this.MaxTransferRatetxt);
+            FTPGrp.Controls.Add(this.labMaxTransferRate);
+            FTPGrp.Controls.Add(this.lnkLblCertMgr);
+            FTPGrp.Controls.Add(AuthLbl);
+            FTPGrp.Controls.Add(AuthModeGrp);
+            FTPGrp.Controls.Add(commandTimeOutTxt);
+            FTPGrp.Controls.Add(label1);
+            FTPGrp.Controls.Add(CompatibilityFlagDrp);
+            FTPGrp.Controls.Add(PassphraseLbl);
+            FTPGrp.Controls.Add(PassphraseTxt);
+            FTPGrp.Controls.Add(CompatibilityFlagLbl);
+            FTPGrp.Controls.Add(KeyFileBrowseBtn);
+            FTPGrp.Controls.Add(KeyFileTxt);
+            FTPGrp.Controls.Add(KeyFileLbl);
+            FTPGrp.Controls.Add(ClientCertBrowseBtn);
+            FTPGrp.Controls.Add(ClientCertTxt);
+            FTPGrp.Controls.Add(ClientCertLbl);
+            FTPGrp.Controls.Add(PasswordTxt);
+            FTPGrp.Controls.Add(PasswordLbl);
+            FTPGrp.Controls.Add(UserNameTxt);
+            FTPGrp.Controls.Add(UserLbl);
+            FTPGrp.Controls.Add(ConnectionModeDrp);
+            FTPGrp.Controls.Add(ConnectionModeLbl);
+            FTPGrp.Controls.Add(FTPPortTxt);
+            FTPGrp.Controls.Add(FTPPortLbl);
+            FTPGrp.Controls.Add(FTPHostTxt);
+            FTPGrp.Controls.Add(FTPHostLbl);
+            FTPGrp.Controls.Add(CommonNameLbl);
+            FTPGrp.Controls.Add(commonNameTxt);
             FTPGrp.Location = new System.Drawing.Point(16, 139);
             FTPGrp.Name = "FTPGrp";
             FTPGrp.Size = new System.Drawing.Size(536, 301);
@@ -420,8 +420,8 @@ namespace com.lorvatra.aft.ui
             // 
             // AuthModeGrp
             // 
-            AuthModeGrp.Controls.Add((System.Windows.Forms.Control)SecureRadio);
-            AuthModeGrp.Controls.Add((System.Windows.Forms.Control)StandardRadio);
+            AuthModeGrp.Controls.Add(SecureRadio);
+            AuthModeGrp.Controls.Add(StandardRadio);
             AuthModeGrp.Location = new System.Drawing.Point(124, 126);
             AuthModeGrp.Name = "AuthModeGrp";
             AuthModeGrp.Size = new System.Drawing.Size(272, 31);
@@ -673,9 +673,9 @@ namespace com.lorvatra.aft.ui
             // 
             // ConnectionGrp
             // 
-            ConnectionGrp.Controls.Add((System.Windows.Forms.Control)LocalRadio);
-            ConnectionGrp.Controls.Add((System.Windows.Forms.Control)NetworkRadio);
-            ConnectionGrp.Controls.Add((System.Windows.Forms.Control)FTPRadio);
+            ConnectionGrp.Controls.Add(LocalRadio);
+            ConnectionGrp.Controls.Add(NetworkRadio);
+            ConnectionGrp.Controls.Add(FTPRadio);
             ConnectionGrp.Location = new System.Drawing.Point(16, 33);
             ConnectionGrp.Name = "ConnectionGrp";
             ConnectionGrp.Size = new System.Drawing.Size(304, 48);
@@ -743,12 +743,12 @@ namespace com.lorvatra.aft.ui
             // 
             // ConnectionForm
             // 
-            this.Controls.Add((System.Windows.Forms.Control)ConnectionNameTxt);
-            this.Controls.Add((System.Windows.Forms.Control)NetworkConnGrp);
-            this.Controls.Add((System.Windows.Forms.Control)FTPGrp);
-            this.Controls.Add((System.Windows.Forms.Control)ConnectionGrp);
-            this.Controls.Add((System.Windows.Forms.Control)ConnectionTypeLbl);
-            this.Controls.Add((System.Windows.Forms.Control)ConnNameLbl);
+            this.Controls.Add(ConnectionNameTxt);
+            this.Controls.Add(NetworkConnGrp);
+            this.Controls.Add(FTPGrp);
+            this.Controls.Add(ConnectionGrp);
+            this.Controls.Add(ConnectionTypeLbl);
+            this.Controls.Add(ConnNameLbl);
             this.Name = "ConnectionForm";
             this.Size = new System.Drawing.Size(568, 448);
             NetworkConnGrp.ResumeLayout(false);
@@ -780,7 +780,7 @@ namespace com.lorvatra.aft.ui
             {
                 try
                 {
-                    int serverControlFlag = Convert.ToInt32(FTPPortTxt.Text.Trim());
+                    Convert.ToInt32(FTPPortTxt.Text.Trim());
                 }
                 catch (FormatException)
                 {
@@ -836,7 +836,7 @@ namespace com.lorvatra.aft.ui
 
                 try
                 {
-                    long aCommandTimeOutFlag = Convert.ToInt64(commandTimeOutTxt.Text.Trim());
+                    Convert.ToInt64(commandTimeOutTxt.Text.Trim());
                 }
                 catch (FormatException)
                 {
@@ -848,7 +848,7 @@ namespace com.lorvatra.aft.ui
                 }
                 try
                 {
-                 int maxTransferRateflag = Convert.ToInt32(MaxTransferRatetxt.Text.Trim());
+                 Convert.ToInt32(MaxTransferRatetxt.Text.Trim());
                 }
                 catch (FormatException)
                 {

@@ -137,9 +137,6 @@ namespace com.lorvatra.aft.ui
 		//Intialize the duplicates form
 		private void InitializeDuplicatesForm()
 		{
-			//Create a binding context
-			BindingContext bindingContext = new BindingContext();
-
 			//Attach the DuplicatesLocationDrp values to the Locations list
 			DuplicatesLocationDrp.DataSource = Locations;
 

@@ -584,12 +584,12 @@ namespace com.lorvatra.aft.ui
 
 		private void CurrentJobForm_SrcLocationChanged(object sender)
 		{
-			this.SrcLocationForm.SetLocation((Location) this.CurrentJobForm.GetSrcLocation());
+			this.SrcLocationForm.SetLocation(this.CurrentJobForm.GetSrcLocation());
 		}
 
 		private void CurrentJobForm_DestLocationChanged(object sender)
 		{
-			this.DestLocationForm.SetLocation((Location) this.CurrentJobForm.GetDestLocation());
+			this.DestLocationForm.SetLocation(this.CurrentJobForm.GetDestLocation());
 		}
 
 		private void SrcLocationForm_ConnectionChanged(object sender)
