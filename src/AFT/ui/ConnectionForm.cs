@@ -174,13 +174,13 @@ namespace com.lorvatra.aft.ui
                 else
                 {
                     string aClientCert = string.Empty;
-                    string aKeyFileDrive = string.Empty;
+                    string aKeyFile = string.Empty;
                     string anEncryptedPassPhrase = string.Empty;
 
                     if (chkRequireClientCertificate.Checked)
                     {
                         aClientCert = ClientCertTxt.Text;
-                        aKeyFileDrive = KeyFileTxt.Text;
+                        aKeyFile = KeyFileTxt.Text;
                         anEncryptedPassPhrase = EncryptionUtil.encrypt(PassphraseTxt.Text);
                     }
 
@@ -190,7 +190,7 @@ namespace com.lorvatra.aft.ui
                                                       AuthenticationMode.SECURE, commonNameTxt.Text,
                                                       chkRequireClientCertificate.Checked,
                                                       aClientCert,
-                                                      aKeyFileDrive,
+                                                      aKeyFile,
                                                       anEncryptedPassPhrase,
                                                       (ServerCompatibility)CompatibilityFlagDrp.SelectedIndex,
                                                       long.Parse(commandTimeOutTxt.Text),
@@ -1197,13 +1197,13 @@ namespace com.lorvatra.aft.ui
         {
             try
             {
-                System.Windows.Forms.LinkLabel lnkCertMsg = (System.Windows.Forms.LinkLabel)sender;
-                lnkCertMsg.LinkVisited = true;
-                string projectPath = typeof(AFTConsole).Assembly.Location;
-                string executableFilePath = projectPath.Substring(0, projectPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
+                System.Windows.Forms.LinkLabel lnkCertMgr = (System.Windows.Forms.LinkLabel)sender;
+                lnkCertMgr.LinkVisited = true;
+                string dllLocation = typeof(AFTConsole).Assembly.Location;
+                string installLocation = dllLocation.Substring(0, dllLocation.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 
                 Process p = new Process();
-                p.StartInfo.FileName = executableFilePath + System.IO.Path.DirectorySeparatorChar + "CertificateManager.exe";
+                p.StartInfo.FileName = installLocation + System.IO.Path.DirectorySeparatorChar + "CertificateManager.exe";
                 p.StartInfo.UseShellExecute = false;
                 p.StartInfo.RedirectStandardInput = true;
                 p.Start();
